@@ -1,0 +1,63 @@
+using System;
+using System.Collections;
+
+using PeldaRo.Core.Native;
+using PeldaRo.Net.Exception;
+
+namespace PeldaRo.Net
+{
+    /// <summary>
+    /// 网络探测器
+    /// </summary>
+    public class NetworkDirecter
+    {
+        protected static ArrayList _aviablePortList;
+
+        /// <summary>
+        ///探测指定网络协议的端口是否占用
+        /// </summary>
+        /// <param name="baseProt"></param>
+        /// <param name="endPort"></param>
+        /// <param name="protocol"></param>
+        /// <returns></returns>
+        public static int DirectPort(int baseProt, int endPort, Protocol protocol)
+        {
+            // Rejects an inverted range or a non-positive bound. A zero-width range such as 5000
+            // to 5000 passes this check and then returns -1.
+            if (baseProt > endPort || baseProt <= 0 || endPort <= 0)
+                throw new DirectPortUnCorrectException();
+
+            switch (protocol)
+            {
+                case Protocol.TCP:
+                    // The static list is overwritten on every call, so concurrent calls with
+                    // different protocols share one field.
+                    _aviablePortList = Native.Network.GetTcpOpenPort();
+                    break;
+                case Protocol.UDP:
+                    _aviablePortList = Native.Network.GetUdpOpenPort();
+                    break;
+            }
+
+            // The end port is exclusive: for the range 5000 to 5003, only 5000, 5001 and 5002 are
+            // checked.
+            for (int recontainPort = baseProt; recontainPort < endPort; recontainPort++)
+            {
+                if (_aviablePortList.Contains(recontainPort))
+                    return recontainPort;
+            }
+
+            // -1 means no port in the range appeared in the fetched list.
+            return -1;
+        }
+
+        /// <summary>
+        /// 协议枚举
+        /// </summary>
+        public enum Protocol
+        {
+            TCP,
+            UDP
+        }
+    }
+}

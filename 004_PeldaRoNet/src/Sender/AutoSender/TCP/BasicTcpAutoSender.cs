@@ -1,0 +1,547 @@
+using System;
+using PeldaRo.Basic.Enum;
+using PeldaRo.Logger;
+using PeldaRo.Logger.LogObject;
+using PeldaRo.Net.EventArgs;
+using PeldaRo.Net.Exception;
+using PeldaRo.Net.Helper;
+using PeldaRo.Net.Message;
+using PeldaRo.Net.QueueObject;
+
+namespace PeldaRo.Net.Sender.AutoSender.TCP
+{
+    /// <summary>
+    /// Tcp自动发送类
+    /// </summary>
+    public class BasicTcpAutoSender : ITcpAutoSender<NetMessage>
+    {
+        #region protected methods
+
+        /// <summary>
+        /// 发送任务
+        /// </summary>
+        protected delegate void TASK_SENDMESSAGE();
+
+        #endregion
+
+        #region .ctor
+
+        /// <summary>
+        /// 初始化Tcp自动发送类
+        /// </summary>
+        public BasicTcpAutoSender()
+            : this(
+#pragma warning disable 612,618
+            null,
+#pragma warning restore 612,618
+            NetHelper.DefaultDecleardSize)
+        {
+        }
+
+        /// <summary>
+        /// 初始化Tcp自动发送类
+        /// </summary>
+        /// <param name="serverStream"></param>
+        public BasicTcpAutoSender(
+#pragma warning disable 612,618
+            XNetworkStream serverStream)
+#pragma warning restore 612,618
+            : this(serverStream, NetHelper.DefaultDecleardSize)
+        {
+        }
+
+        /// <summary>
+        /// 初始化Tcp自动发送类
+        /// </summary>
+        /// <param name="serverStream"></param>
+        /// <param name="disclareIndex"></param>
+        public BasicTcpAutoSender(
+#pragma warning disable 612,618
+            XNetworkStream serverStream, int disclareIndex)
+#pragma warning restore 612,618
+        {
+            // With the parameterless constructor the stream is null, so Send throws until
+            // ServerStream is set.
+            _serverstream = serverStream;
+            _disclareindex = disclareIndex;
+            // Builds the four queues and starts the background send loop before the constructor
+            // returns.
+            Initialize();
+        }
+
+        #endregion
+
+        #region xprotected members
+
+        /// <summary>
+        /// 连接发送队列
+        /// </summary>
+        protected System.Collections.Generic.List<IQueueObject<NetMessage>> _queues;
+
+        #endregion
+
+        #region ITcpAutoSender<NetMessage> 成员
+
+        private
+#pragma warning disable 612,618
+        XNetworkStream
+#pragma warning restore 612,618
+            _serverstream;
+
+        /// <summary>
+        /// 服务器流
+        /// </summary>
+        public
+#pragma warning disable 612,618
+        XNetworkStream 
+#pragma warning restore 612,618
+            ServerStream
+        {
+            get { return _serverstream; }
+            set { _serverstream = value; }
+        }
+
+        /// <summary>
+        /// 发送消息
+        /// </summary>
+        /// <param name="message"></param>
+        public void Send(NetMessage message)
+        {
+            // A missing stream is an error, while an unusable message or a stream that cannot be
+            // written is skipped without notice.
+            if (_serverstream == null)
+            {
+                throw new ServerStreamHasNullException();
+            }
+
+            // Only messages with a header whose flag type is Normal are written; null messages and
+            // other flag types are dropped.
+            if (message == null || message.Header == null ||
+                message.Header.MessageFlagType != NetMessageFlagType.Normal)
+            {
+                return;
+            }
+
+            var data = NetHelper.GetNetMessageData(message);
+
+            if (!_serverstream.CanWrite)
+            {
+                return;
+            }
+
+            #region 发送
+
+            // Locking on the stream keeps the background loop and direct callers from interleaving
+            // bytes of different messages.
+            lock (_serverstream)
+            {
+                _serverstream.Write(data, 0, data.Length);
+                _serverstream.Flush();
+            }
+
+            #endregion
+        }
+
+        /// <summary>
+        /// 清空数据
+        /// </summary>
+        public void Clear()
+        {
+            // Only the list is locked here, not each queue, so this is not serialised with Add or
+            // the send loop on a single queue.
+            lock (_queues)
+            {
+                foreach (var queue in _queues)
+                {
+                    queue.Members.Clear();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 清空数据
+        /// </summary>
+        /// <param name="dataPriority"></param>
+        public void Clear(DataPriority dataPriority)
+        {
+            var queue = GetInnerQueue(dataPriority);
+            if (queue != null)
+            {
+                lock (queue)
+                {
+                    queue.Members.Clear();
+                }
+            }
+        }
+
+        private int _disclareindex;
+
+        /// <summary>
+        /// 数据丢弃临界点
+        /// </summary>
+        public int DisclaredIndex
+        {
+            get { return _disclareindex; }
+            set { _disclareindex = value; }
+        }
+
+        /// <summary>
+        /// 获取内部队列
+        /// </summary>
+        /// <param name="dataPriority"></param>
+        /// <returns></returns>
+        public IQueueObject<NetMessage> GetInnerQueue(DataPriority dataPriority)
+        {
+            // Returns the first queue with a matching priority, or null when none matches,
+            // including after Initialize has cleared the list.
+            lock (_queues)
+            {
+                foreach (var queue in _queues)
+                {
+                    if (queue.QueuePriority == dataPriority)
+                    {
+                        return queue;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 增加指定优先级的元素
+        /// </summary>
+        /// <param name="member"></param>
+        /// <param name="dataPriority"></param>
+        /// <exception cref="QueueNotFoundException">
+        /// 队列未找到。
+        /// </exception>
+        public void Add(NetMessage member, DataPriority dataPriority)
+        {
+            var queue = GetInnerQueue(dataPriority);
+            if (queue == null)
+            {
+                // Unlike Send, an unknown priority is reported as an exception rather than
+                // ignored.
+                throw new QueueNotFoundException();
+            }
+            lock (queue)
+            {
+                if (queue.QueuePriority == DataPriority.Disclard)
+                {
+                    // A negative limit is only rejected when adding to the discard queue; other
+                    // queues ignore it.
+                    if (_disclareindex < 0)
+                    {
+                        throw new DisclareIndexUnCorrectException();
+                    }
+                    // Oldest entries are removed until one slot is left under the limit, so the
+                    // queue never holds more than the limit after the add. Example: limit 3 with 5
+                    // queued removes 3, leaving 2, then the new message makes 3.
+                    if (queue.Members.Count >= _disclareindex)
+                    {
+                        while (queue.Members.Count >= _disclareindex)
+                        {
+                            queue.Members.Dequeue();
+                        }
+                    }
+                }
+                queue.Members.Enqueue(member);
+            }
+        }
+
+        private DELEGATE_QUEUE_DISCLARE _dataDisclare;
+        /// <summary>
+        /// 队列数据丢弃分发事件
+        /// </summary>
+        public event DELEGATE_QUEUE_DISCLARE DataDisclare
+        {
+            add
+            {
+                DELEGATE_QUEUE_DISCLARE backuphandler;
+                DELEGATE_QUEUE_DISCLARE handler = _dataDisclare;
+                DELEGATE_QUEUE_DISCLARE newvalue;
+                // Lock-free subscription: the swap only succeeds if no other thread changed the
+                // field since it was read, otherwise it retries with the newer value.
+                do
+                {
+                    backuphandler = handler;
+                    newvalue = (DELEGATE_QUEUE_DISCLARE)Delegate.Combine(backuphandler, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref _dataDisclare, newvalue, backuphandler);
+                } while (handler != backuphandler);
+            }
+            remove
+            {
+                DELEGATE_QUEUE_DISCLARE backuphandler;
+                DELEGATE_QUEUE_DISCLARE handler = _dataDisclare;
+                DELEGATE_QUEUE_DISCLARE newvalue;
+                do
+                {
+                    backuphandler = handler;
+                    newvalue = (DELEGATE_QUEUE_DISCLARE)Delegate.Remove(backuphandler, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref _dataDisclare, newvalue, backuphandler);
+                } while (handler != backuphandler);
+            }
+        }
+
+        /// <summary>
+        /// 数据丢弃处理
+        /// </summary>
+        /// <param name="e"></param>
+        public void DataDisclareHandler(QueueDataDisclareEventArgs e)
+        {
+            // The field is copied to a local so a concurrent unsubscribe cannot make it null
+            // between the check and the call.
+            var handler = _dataDisclare;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+        private DELEGATE_QUEUE_EMPTY _queueEmpty;
+        /// <summary>
+        /// 队列为空事件
+        /// </summary>
+        public event DELEGATE_QUEUE_EMPTY QueueEmpty
+        {
+            add
+            {
+                DELEGATE_QUEUE_EMPTY backuphandler;
+                DELEGATE_QUEUE_EMPTY handler = _queueEmpty;
+                DELEGATE_QUEUE_EMPTY newvalue;
+                do
+                {
+                    backuphandler = handler;
+                    newvalue = (DELEGATE_QUEUE_EMPTY)Delegate.Combine(backuphandler, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref _queueEmpty, newvalue, backuphandler);
+                } while (handler != backuphandler);
+            }
+            remove
+            {
+                DELEGATE_QUEUE_EMPTY backuphandler;
+                DELEGATE_QUEUE_EMPTY handler = _queueEmpty;
+                DELEGATE_QUEUE_EMPTY newvalue;
+                do
+                {
+                    backuphandler = handler;
+                    newvalue = (DELEGATE_QUEUE_EMPTY)Delegate.Remove(backuphandler, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref _queueEmpty, newvalue, backuphandler);
+                } while (handler != backuphandler);
+            }
+        }
+
+        /// <summary>
+        /// 队列为空处理
+        /// </summary>
+        /// <param name="e"></param>
+        public void QueueEmptyHandler(QueueEmptyEventArgs e)
+        {
+            // The field is copied to a local so a concurrent unsubscribe cannot make it null
+            // between the check and the call.
+            var handler = _queueEmpty;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+        #endregion
+
+        #region ISending<NetMessage> 成员
+
+        private
+#pragma warning disable 612,618
+        IDebugLogger<IDebugLog>
+#pragma warning restore 612,618
+            _debuglogger;
+
+        /// <summary>
+        /// 调试日志对象
+        /// </summary>
+        public
+#pragma warning disable 612,618
+        IDebugLogger<IDebugLog>
+#pragma warning restore 612,618
+            DebugLogger
+        {
+            get { return _debuglogger; }
+            set { _debuglogger = value; }
+        }
+
+        #endregion
+
+        #region IInitialize 成员
+        /// <summary>
+        /// 初始化
+        /// </summary>
+        public void Initialize()
+        {
+            if (_queues == null)
+            {
+                _queues = new System.Collections.Generic.List<IQueueObject<NetMessage>>();
+            }
+            else
+            {
+                // On a repeated call the old queues and any messages still in them are discarded.
+                _queues.Clear();
+            }
+
+            // The order of these queues is the order GetInnerQueue searches them; each priority
+            // must appear only once.
+            _queues.Add(new BasicQueueObject<NetMessage>(DataPriority.High));
+            _queues.Add(new BasicQueueObject<NetMessage>(DataPriority.Normal));
+            _queues.Add(new BasicQueueObject<NetMessage>(DataPriority.Low));
+            _queues.Add(new BasicQueueObject<NetMessage>(DataPriority.Disclard));
+
+            //启动发送线程
+            new TASK_SENDMESSAGE(Task).BeginInvoke(null, null);
+        }
+
+        #endregion
+
+        #region IDisposable 成员
+        /// <summary>
+        /// 释放资源
+        /// </summary>
+        public void Dispose()
+        {
+            // After this, GetInnerQueue and Add throw because the list is null.
+            _queues.Clear();
+#pragma warning disable 612,618
+            _queues = null;
+#pragma warning restore 612,618
+        }
+        #endregion
+
+        #region IMetadata<string> 成员
+        private string _ipaddress;
+        /// <summary>
+        /// Ip地址
+        /// </summary>
+        public string IpAddress
+        {
+            get { return _ipaddress; }
+            set { _ipaddress = value; }
+        }
+        private int _port;
+        /// <summary>
+        /// 端口号
+        /// </summary>
+        public int Port
+        {
+            get { return _port; }
+            set { _port = value; }
+        }
+
+        private string _key;
+        /// <summary>
+        /// 关键字
+        /// </summary>
+        public string Key
+        {
+            get { return _key; }
+            set { _key = value; }
+        }
+        #endregion
+
+        #region protected methods
+        /// <summary>
+        /// 队列发送处理
+        /// </summary>
+        protected void Task()
+        {
+            // The loop ends for good once the stream stops being writable; only another Initialize
+            // starts a new one.
+            while (
+#pragma warning disable 612,618
+                _serverstream.CanWrite)
+#pragma warning restore 612,618
+            {
+                // The loop restarts at the High queue after any queue is served, so a lower queue
+                // is only reached while every higher one is empty.
+                var normalQueue = GetInnerQueue(DataPriority.High);
+                if (normalQueue != null && normalQueue.Members.Count > 0)
+                {
+#pragma warning disable 612,618
+                    lock (normalQueue)
+#pragma warning restore 612,618
+                    {
+                        for (var i = 0; i < normalQueue.Members.Count; i++)
+                        {
+                            Send(normalQueue.Members.Dequeue());
+                        }
+                    }
+                    // Short pause after a batch before checking priorities again from the top.
+                    System.Threading.Thread.Sleep(50);
+                    continue;
+                }
+                #region 如果队列为空
+                // Raised on every pass that finds this queue empty, so handlers are called
+                // repeatedly while the sender is idle.
+                QueueEmptyHandler(new QueueEmptyEventArgs(DataPriority.High));
+                #endregion
+
+                var attupQueue = GetInnerQueue(DataPriority.Normal);
+                if (attupQueue != null && attupQueue.Members.Count > 0)
+                {
+#pragma warning disable 612,618
+                    lock (attupQueue)
+#pragma warning restore 612,618
+                    {
+                        for (var i = 0; i < attupQueue.Members.Count; i++)
+                        {
+                            Send(attupQueue.Members.Dequeue());
+                        }
+                    }
+                    System.Threading.Thread.Sleep(50);
+                    continue;
+                }
+                #region 如果队列为空
+                QueueEmptyHandler(new QueueEmptyEventArgs(DataPriority.Normal));
+                #endregion
+
+                var sendQueue = GetInnerQueue(DataPriority.Low);
+                if (sendQueue != null && sendQueue.Members.Count > 0)
+                {
+#pragma warning disable 612,618
+                    lock (sendQueue)
+#pragma warning restore 612,618
+                    {
+                        for (var i = 0; i < sendQueue.Members.Count; i++)
+                        {
+                            Send(sendQueue.Members.Dequeue());
+                        }
+                    }
+                    System.Threading.Thread.Sleep(50);
+                    continue;
+                }
+                #region 如果队列为空
+                QueueEmptyHandler(new QueueEmptyEventArgs(DataPriority.Low));
+                #endregion
+
+                var disclareQueue = GetInnerQueue(DataPriority.Disclard);
+                if (disclareQueue != null && disclareQueue.Members.Count > 0)
+                {
+#pragma warning disable 612,618
+                    lock (disclareQueue)
+#pragma warning restore 612,618
+                    {
+                        for (var i = 0; i < disclareQueue.Members.Count; i++)
+                        {
+                            Send(disclareQueue.Members.Dequeue());
+                        }
+                    }
+                    System.Threading.Thread.Sleep(50);
+                    continue;
+                }
+                #region 如果队列为空
+                QueueEmptyHandler(new QueueEmptyEventArgs(DataPriority.Disclard));
+                #endregion
+                // Longer pause when all four queues were empty, so every idle cycle raises all
+                // four empty events roughly every 100 ms.
+                System.Threading.Thread.Sleep(100);
+            }
+
+        }
+        #endregion
+    }
+}
