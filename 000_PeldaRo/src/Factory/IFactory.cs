@@ -1,0 +1,9 @@
+namespace PeldaRo.Factory
+{
+    /// <summary>
+    ///     工厂接口
+    /// </summary>
+    public interface IFactory<T>
+    {
+    }
+}
