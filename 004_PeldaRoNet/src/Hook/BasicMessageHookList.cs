@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using PeldaRo.Plugin;
 using PeldaRo.Net.Message;
-using PeldaRo.Net.Plugin.Basic;
 using PeldaRo.Basic.Collection;
 using PeldaRo.Basic.Comparer;
 using System.IO;

@@ -8,7 +8,6 @@ using PeldaRo.Net.Buffer;
 using PeldaRo.Net.Exception;
 using PeldaRo.Net.Helper;
 using PeldaRo.Net.Message;
-using PeldaRo.Net.Monitor;
 using PeldaRo.Net.Processor;
 
 namespace PeldaRo.Net.Parser

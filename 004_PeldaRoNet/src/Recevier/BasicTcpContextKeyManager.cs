@@ -7,12 +7,10 @@ using PeldaRo.Basic;
 using PeldaRo.Basic.Collection;
 using PeldaRo.Basic.Comparer;
 using PeldaRo.IO.Helper;
-using PeldaRo.Log;
 using PeldaRo.Net.Checker;
 using PeldaRo.Net.EventArgs;
 using PeldaRo.Net.Hook;
 using PeldaRo.Net.Message;
-using PeldaRo.Net.Monitor;
 using PeldaRo.Net.Observer;
 using PeldaRo.Net.Spy;
 

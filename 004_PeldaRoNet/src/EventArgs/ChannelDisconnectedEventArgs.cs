@@ -1,0 +1,9 @@
+namespace PeldaRo.Net.EventArgs
+{
+    /// <summary>
+    ///     Event data for a channel that has disconnected.
+    /// </summary>
+    public class ChannelDisconnectedEventArgs : System.EventArgs
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PeldaRo.Net.Spy
+{
+    /// <summary>
+    ///     A message spy.
+    /// </summary>
+    public interface IMessageSpy
+    {
+    }
+}

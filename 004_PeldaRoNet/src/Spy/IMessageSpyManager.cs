@@ -1,0 +1,9 @@
+namespace PeldaRo.Net.Spy
+{
+    /// <summary>
+    ///     A manager of message spies.
+    /// </summary>
+    public interface IMessageSpyManager<T>
+    {
+    }
+}
