@@ -74,10 +74,10 @@ namespace PeldaRo.Tests.Net
         [Fact]
         public void NetHelperTakesSettingsFromTheProgramConfigAndDefaultsTheRest()
         {
-            // tests/App.config sets only MessageHeaderLength.
+            // tests/App.config sets only MessageHeaderLength and SessionExpireCheckTimeSpan.
             Assert.Equal(100, NetHelper.MessageHeaderLength);
             Assert.Equal("<PR>", Encoding.UTF8.GetString(NetHelper.MessageHeaderFlag));
-            Assert.Equal(60000, SessionHelper.SessionExpireCheckTimeSpan);
+            Assert.Equal(50, SessionHelper.SessionExpireCheckTimeSpan);
             byte[] frame = NetHelper.GetNetMessageData(Message(1, 2, 3, "body"));
             Assert.Equal("body", Encoding.UTF8.GetString(frame, 100, 4));
         }
