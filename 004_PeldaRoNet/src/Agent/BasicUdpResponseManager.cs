@@ -147,10 +147,8 @@ namespace PeldaRo.Net.Agent
             byte[] sendData = NetHelper.GetNetMessageData(message);
             lock (_serverclient)
             {
-                // Send without an endpoint goes to the remote host the UdpClient is connected to;
-                // serverIep and port only pass the null check. The lock serialises sends from
-                // several threads on the shared client.
-                _serverclient.Send(sendData, sendData.Length);
+                // The lock serialises sends from several threads on the shared client.
+                _serverclient.Send(sendData, sendData.Length, serverIep);
             }
         }
 
