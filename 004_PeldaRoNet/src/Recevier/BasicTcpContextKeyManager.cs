@@ -308,6 +308,7 @@ namespace PeldaRo.Net.Recevier
                                 //判断当前
                                 if (keyValue.Value.IsDataProcess || !keyValue.Value.Stream.DataAvailable) continue;
                                 //启用一个线程来处理消息
+                                keyValue.Value.IsDataProcess = true;
                                 ThreadPool.QueueUserWorkItem(DataProcess, keyValue.Value);
                                 // The 10 ms pause while holding the lock spaces out work items,
                                 // but it also means a pass over n busy connections blocks Add and
