@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PeldaRo.Basic.Contracts;
 using PeldaRo.EventArgs;
 using PeldaRo.Logger.Logs;
 using PeldaRo.Messages.Contracts;
