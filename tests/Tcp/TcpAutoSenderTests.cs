@@ -65,14 +65,18 @@ namespace PeldaRo.Tests.Tcp
         }
 
         [Fact]
-        public void DisclardQueueKeepsAtMostDisclaredIndexAndUnknownPriorityThrows()
+        public void DisclardQueueKeepsAtMostDisclaredIndexRaisingDataDisclareAndUnknownPriorityThrows()
         {
             // Without a stream the send loop ends at once, so the queues keep what is added.
             var sender = new BasicTcpAutoSender { DisclaredIndex = 2 };
+            int disclared = 0;
+            sender.DataDisclare += (s, e) => disclared++;
             for (int i = 0; i < 5; i++)
             {
                 sender.Add(Normal(i), DataPriority.Disclard);
                 Assert.True(sender.GetInnerQueue(DataPriority.Disclard).Members.Count <= 2);
+                // One DataDisclare for each message dropped: none until the third add, then one an add.
+                Assert.Equal(System.Math.Max(0, i - 1), disclared);
             }
             Assert.Equal(new[] { 3, 4 }, new List<NetMessage>(sender.GetInnerQueue(DataPriority.Disclard).Members).ConvertAll(m => m.Header.ServiceItemIndex));
             Assert.Throws<QueueNotFoundException>(() => sender.Add(Normal(5), (DataPriority)99));

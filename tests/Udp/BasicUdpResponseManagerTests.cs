@@ -33,31 +33,40 @@ namespace PeldaRo.Tests.Udp
         }
 
         [Fact]
-        public void PopMessageMatchesProtocolServiceAndItemWithNegativeItemForAny()
+        public void PopMessageMatchesProtocolServiceAndItemWithNegativeItemForAnyAndRaisesNetMessageRemoved()
         {
             var manager = new BasicUdpResponseManager();
             var first = NetFrameTests.Message(1, 2, 3, "a");
             var second = NetFrameTests.Message(1, 2, 4, "b");
+            int removed = 0;
+            manager.NetMessageRemoved += (s, e) => removed++;
             manager.Add(first);
             manager.Add(second);
             Assert.Null(manager.PopMessage(9, 2, 3));
             Assert.Null(manager.PopMessage(1, 9, 3));
             Assert.Null(manager.PopMessage(1, 2, 5));
+            Assert.Equal(0, removed);
             Assert.Same(second, manager.PopMessage(1, 2, 4));
+            Assert.Equal(1, removed);
             Assert.Same(first, manager.PopMessage(1, 2, -1));
             Assert.Null(manager.PopMessage(1, 2, -1));
+            Assert.Equal(2, removed);
         }
 
         [Fact]
         public void PickupMessageWaitsForAMessageAddedByAnotherThreadOrGivesNull()
         {
             var manager = new BasicUdpResponseManager { Timeout = 60 };
+            int removed = 0;
+            manager.NetMessageRemoved += (s, e) => removed++;
             var message = NetFrameTests.Message(1, 2, 3, "late");
             new Thread(() => { Thread.Sleep(200); manager.Add(message); }).Start();
             Assert.Same(message, manager.PickupMessage(1, 2, 3));
+            Assert.Equal(1, removed);
 
             manager.Timeout = 2;
             Assert.Null(manager.PickupMessage(1, 2, 3));
+            Assert.Equal(1, removed);
         }
     }
 }

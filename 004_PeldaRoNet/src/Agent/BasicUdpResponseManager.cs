@@ -176,6 +176,7 @@ namespace PeldaRo.Net.Agent
                             // the method returns null.
                             NetMessage found = _netMessageCollection[i];
                             _netMessageCollection.Remove(found);
+                            NetMessageRemovedHandler(new NetMessageRemovedEventArgs());
                             return found;
                         }
                     }
@@ -184,6 +185,7 @@ namespace PeldaRo.Net.Agent
                     {
                         NetMessage found = _netMessageCollection[i];
                         _netMessageCollection.Remove(found);
+                        NetMessageRemovedHandler(new NetMessageRemovedEventArgs());
                         return found;
                     }
                 }

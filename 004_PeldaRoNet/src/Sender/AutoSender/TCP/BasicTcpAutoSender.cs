@@ -242,6 +242,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
                         while (queue.Members.Count >= _disclareindex)
                         {
                             queue.Members.Dequeue();
+                            DataDisclareHandler(new QueueDataDisclareEventArgs());
                         }
                     }
                 }
