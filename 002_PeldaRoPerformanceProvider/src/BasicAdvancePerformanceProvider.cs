@@ -126,21 +126,21 @@ namespace PeldaRo.PerformanceProvider
         }
         /// <summary>
         /// The arguments are limits, and the result uses the last readings stored by events or
-        /// setters. With limits of 60 CPU and 80 memory, readings of 50 and 70 give Close, and a
-        /// CPU reading of 65 with the same memory gives Open.
+        /// setters. With limits of 60 CPU and 80 memory, readings of 30 and 35 give Close, readings
+        /// of 50 and 70 give Semiclosed, and a CPU reading of 65 with the same memory gives Open.
         /// </summary>
         public PerformanceTestTypes GetPerformanceState(float cpuUsagePercent, float memoryUsagePercent)
         {
-            if (_memoryusagepercent <= memoryUsagePercent &&
-                _cpuusagepercent <= cpuUsagePercent)
-            {
-                return PerformanceTestTypes.Close;
-            }
-            
             // This tests the readings scaled up, memory by 2 and CPU by 1.5, so a CPU reading of
             // 40 is tested as 60.
             if ((_memoryusagepercent * 2) <= memoryUsagePercent &&
                 _cpuusagepercent + (_cpuusagepercent * 0.5) <= cpuUsagePercent)
+            {
+                return PerformanceTestTypes.Close;
+            }
+
+            if (_memoryusagepercent <= memoryUsagePercent &&
+                _cpuusagepercent <= cpuUsagePercent)
             {
                 return PerformanceTestTypes.Semiclosed;
             }

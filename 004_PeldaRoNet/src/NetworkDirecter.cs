@@ -27,15 +27,16 @@ namespace PeldaRo.Net
             if (baseProt > endPort || baseProt <= 0 || endPort <= 0)
                 throw new DirectPortUnCorrectException();
 
+            // Each call keeps its own list, so concurrent calls for different protocols do not
+            // share one.
+            ArrayList aviablePortList = null;
             switch (protocol)
             {
                 case Protocol.TCP:
-                    // The static list is overwritten on every call, so concurrent calls with
-                    // different protocols share one field.
-                    _aviablePortList = Native.Network.GetTcpOpenPort();
+                    aviablePortList = Native.Network.GetTcpOpenPort();
                     break;
                 case Protocol.UDP:
-                    _aviablePortList = Native.Network.GetUdpOpenPort();
+                    aviablePortList = Native.Network.GetUdpOpenPort();
                     break;
             }
 
@@ -43,7 +44,7 @@ namespace PeldaRo.Net
             // checked.
             for (int recontainPort = baseProt; recontainPort < endPort; recontainPort++)
             {
-                if (_aviablePortList.Contains(recontainPort))
+                if (aviablePortList.Contains(recontainPort))
                     return recontainPort;
             }
 

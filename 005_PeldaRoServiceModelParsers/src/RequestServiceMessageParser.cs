@@ -80,6 +80,8 @@ namespace PeldaRo.ServiceModel.Parsers
                             // Here only this frame's bytes are reported, while a bad length
                             // reports the whole buffer.
                             ParseFailedHandler(new LightSingleArgEventArgs<byte[]>(messageData));
+                            if (data.Length - index < 4)
+                                break;
                             continue;
                         }
                     }
@@ -88,6 +90,8 @@ namespace PeldaRo.ServiceModel.Parsers
                         // The frame is logged and dropped, no event is raised, and later frames
                         // still decode.
                         PeldaRo.Logger.Logs.Logger.Log(exception);
+                        if (data.Length - index < 4)
+                            break;
                         continue;
                     }
                     ParseSuccessfullyHandler(new LightSingleArgEventArgs<RequestServiceMessage>(message));

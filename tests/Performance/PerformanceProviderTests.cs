@@ -39,7 +39,8 @@ namespace PeldaRo.Tests.Performance
                 Assert.Equal(cpu[cpu.Count - 1], provider.CpuUsagePercent);
                 Assert.Equal(memory[memory.Count - 1], provider.MemoryUsagePercent);
             }
-            Assert.Equal(PerformanceTestTypes.Close, provider.GetPerformanceState(provider.CpuUsagePercent, provider.MemoryUsagePercent));
+            Assert.Equal(PerformanceTestTypes.Close, provider.GetPerformanceState(provider.CpuUsagePercent * 2 + 1, provider.MemoryUsagePercent * 2 + 1));
+            Assert.Equal(PerformanceTestTypes.Semiclosed, provider.GetPerformanceState(provider.CpuUsagePercent, provider.MemoryUsagePercent));
             Assert.Equal(PerformanceTestTypes.Open, provider.GetPerformanceState(100, provider.MemoryUsagePercent / 2));
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -24,17 +25,57 @@ namespace PeldaRo.Tests.Tcp
             return message;
         }
 
-        [Fact]
-        public void QueuedMessagesReachThePeerHigherPrioritiesFirstAndOnlyNormalFlagIsWritten()
+        private class FailingOnceStream : XNetworkStream
+        {
+            private int _failures = 1;
+
+            public FailingOnceStream(Socket socket) : base(socket)
+            {
+            }
+
+            public override void Write(byte[] buffer, int offset, int size)
+            {
+                if (Interlocked.Exchange(ref _failures, 0) == 1)
+                {
+                    throw new IOException("write failed");
+                }
+                base.Write(buffer, offset, size);
+            }
+        }
+
+        internal static Socket Connect(out TcpClient client)
         {
             var server = new TcpListener(IPAddress.Loopback, 0);
             server.Start();
-            var client = new TcpClient();
+            client = new TcpClient();
             client.Connect((IPEndPoint)server.LocalEndpoint);
-            using (Socket peer = server.AcceptSocket())
+            Socket peer = server.AcceptSocket();
+            server.Stop();
+            peer.ReceiveTimeout = 5000;
+            return peer;
+        }
+
+        private static List<NetMessage> Receive(Socket peer, int count)
+        {
+            var parser = new BasicImMessageParser();
+            var pool = new BasicBufferPool();
+            var buffer = new byte[4096];
+            var messages = new List<NetMessage>();
+            while (messages.Count < count)
             {
-                server.Stop();
-                peer.ReceiveTimeout = 5000;
+                int read = peer.Receive(buffer);
+                Assert.True(read > 0);
+                messages.AddRange(parser.Process(ByteArrayHelper.GetReallyData(buffer, 0, read), null, pool));
+            }
+            return messages;
+        }
+
+        [Fact]
+        public void QueuedMessagesReachThePeerHigherPrioritiesFirstAndOnlyNormalFlagIsWritten()
+        {
+            TcpClient client;
+            using (Socket peer = Connect(out client))
+            {
                 var sender = new BasicTcpAutoSender(new XNetworkStream(client.Client));
                 sender.Send(NetFrameTests.Message(1, 2, 9, "net flag"));
                 int queued = 0;
@@ -49,17 +90,25 @@ namespace PeldaRo.Tests.Tcp
                     }
                 };
 
-                var parser = new BasicImMessageParser();
-                var pool = new BasicBufferPool();
-                var buffer = new byte[4096];
-                var messages = new List<NetMessage>();
-                while (messages.Count < 3)
-                {
-                    int count = peer.Receive(buffer);
-                    Assert.True(count > 0);
-                    messages.AddRange(parser.Process(ByteArrayHelper.GetReallyData(buffer, 0, count), null, pool));
-                }
-                Assert.Equal(new[] { 1, 2, 3 }, messages.ConvertAll(m => m.Header.ServiceItemIndex));
+                Assert.Equal(new[] { 1, 2, 3 }, Receive(peer, 3).ConvertAll(m => m.Header.ServiceItemIndex));
+                client.Close();
+            }
+        }
+
+        [Fact]
+        public void SenderMadeWithoutAStreamSendsOnceOneIsSetAndGoesOnAfterAFailedWrite()
+        {
+            TcpClient client;
+            using (Socket peer = Connect(out client))
+            {
+                var sender = new BasicTcpAutoSender();
+                sender.Add(Normal(1), DataPriority.High);
+                sender.Add(Normal(2), DataPriority.High);
+                sender.Add(Normal(3), DataPriority.Low);
+                Thread.Sleep(300);
+                // The first write fails; the loop goes on with the messages after it.
+                sender.ServerStream = new FailingOnceStream(client.Client);
+                Assert.Equal(new[] { 2, 3 }, Receive(peer, 2).ConvertAll(m => m.Header.ServiceItemIndex));
                 client.Close();
             }
         }
@@ -67,7 +116,7 @@ namespace PeldaRo.Tests.Tcp
         [Fact]
         public void DisclardQueueKeepsAtMostDisclaredIndexRaisingDataDisclareAndUnknownPriorityThrows()
         {
-            // Without a stream the send loop ends at once, so the queues keep what is added.
+            // Without a stream the send loop waits, so the queues keep what is added.
             var sender = new BasicTcpAutoSender { DisclaredIndex = 2 };
             int disclared = 0;
             sender.DataDisclare += (s, e) => disclared++;

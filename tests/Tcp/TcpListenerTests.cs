@@ -23,6 +23,14 @@ namespace PeldaRo.Tests.Tcp
             return done();
         }
 
+        // A checker's loop passes about twice a second, so one loop reports a standing case 2 to 6 times in 2 s.
+        internal static void AssertOneLoopReports(ref int reports)
+        {
+            Interlocked.Exchange(ref reports, 0);
+            Thread.Sleep(2000);
+            Assert.InRange(reports, 2, 6);
+        }
+
         private static void AssertEachClientRaisesConnectedOnceThenStopClosesThePort(ITcpIocpListener<IPortListenerInfomation> listener, Action stop)
         {
             var accepted = new List<Socket>();
@@ -56,14 +64,57 @@ namespace PeldaRo.Tests.Tcp
         }
 
         [Fact]
+        public void AsynListenerClosesAClientWhoseConnectedHandlerThrowsAndGoesOnListening()
+        {
+            var listener = new BasicTcpAsynListener<IPortListenerInfomation>("127.0.0.1", 0);
+            int calls = 0;
+            listener.Connected += (sender, e) =>
+            {
+                if (Interlocked.Increment(ref calls) == 1)
+                {
+                    throw new InvalidOperationException("handler failed");
+                }
+            };
+            listener.Start();
+            try
+            {
+                var first = new TcpClient();
+                first.Connect((IPEndPoint)listener.Listener.LocalEndPoint);
+                first.Client.ReceiveTimeout = 5000;
+                Assert.Equal(0, first.Client.Receive(new byte[1]));
+                new TcpClient().Connect((IPEndPoint)listener.Listener.LocalEndPoint);
+                Assert.True(WaitFor(() => calls == 2));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void IocpListenerPolledByTheCheckerRaisesConnectedForEachClient()
         {
             var listener = new BasicTcpIocpListener<IPortListenerInfomation>("127.0.0.1", 0);
             listener.Start();
+            var stopped = new BasicTcpIocpListener<IPortListenerInfomation>("127.0.0.1", 0);
+            stopped.Start();
+            stopped.Stop();
             var members = new XSortedDirectory<int, ITcpIocpListener<IPortListenerInfomation>>();
+            // A listener never started throws from Pending on each pass; the others are still polled.
+            members.Add(int.MinValue, new BasicTcpIocpListener<IPortListenerInfomation>("127.0.0.1", 0));
+            members.Add(int.MinValue + 1, stopped);
             members.Add(listener.Key, listener);
-            var checker = new BasicIocpPortListenerTaskChecker<IPortListenerInfomation>();
-            checker.Check(members);
+            var checker = new BasicIocpPortListenerTaskChecker<IPortListenerInfomation> { Members = members };
+            int begun = 0, ended = 0, disconnected = 0;
+            checker.BeginWork += (sender, e) => begun++;
+            checker.EndWork += (sender, e) => ended++;
+            checker.ListenerDisconnected += (sender, e) => Interlocked.Increment(ref disconnected);
+            checker.Start();
+            Assert.Equal(new[] { 1, 0 }, new[] { begun, ended });
+
+            // Checking again leaves one loop, which reports the stopped listener about twice a second.
+            checker.Check();
+            AssertOneLoopReports(ref disconnected);
             AssertEachClientRaisesConnectedOnceThenStopClosesThePort(listener, () => { checker.Stop(); listener.Stop(); });
         }
     }

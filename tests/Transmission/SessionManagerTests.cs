@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Threading;
 using PeldaRo.Basic.Enum;
 using PeldaRo.Net.Builder;
@@ -55,18 +56,37 @@ namespace PeldaRo.Tests.Transmission
             var manager = new BasicSessionManager();
             var expired = new List<ISession>();
             var raised = new ManualResetEvent(false);
-            manager.SessionExpire += (sender, e) => { lock (expired) expired.Add(e.Session); raised.Set(); };
-            Session live = New(1, 5), old = New(2, -1);
+            var watch = Stopwatch.StartNew();
+            var times = new List<long>();
+            // Removing the expired session is what a handler would do; it must not cut the check short.
+            manager.SessionExpire += (sender, e) =>
+            {
+                lock (expired)
+                {
+                    expired.Add(e.Session);
+                    times.Add(watch.ElapsedMilliseconds);
+                    if (expired.Count >= 2) raised.Set();
+                }
+                manager.Remove(e.Session);
+            };
+            Session live = New(1, 5), old = New(2, -1), older = New(4, -1);
             manager.Register(live);
             manager.Register(old);
+            manager.Register(older);
 
             manager.Start();
             Assert.True(raised.WaitOne(5000));
             Thread.Sleep(SessionHelper.SessionExpireCheckTimeSpan * 4);
             manager.Stop();
-            lock (expired) Assert.Same(old, Assert.Single(expired));
+            lock (expired)
+            {
+                Assert.Equal(new ISession[] { old, older }, expired);
+                Assert.InRange(times[1] - times[0], 0, SessionHelper.SessionExpireCheckTimeSpan / 2);
+            }
             Assert.True(old.Expire);
             Assert.False(live.Expire);
+            Assert.Null(manager.GetSession(2));
+            Assert.Same(live, Assert.Single(manager.Sessions));
 
             raised.Reset();
             manager.Register(New(3, -1));

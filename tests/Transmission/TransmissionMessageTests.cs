@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using PeldaRo.Encrypt;
 using PeldaRo.Net.Buffer;
 using PeldaRo.Net.Builder;
@@ -60,6 +62,11 @@ namespace PeldaRo.Tests.Transmission
             Assert.Equal(9, message.Header.ServiceItemIndex);
             Assert.Equal(new[] { 1, 3, 2, 500 }, Enumerable.Range(0, 4).Select(i => BitConverter.ToInt32(message.Body, i * 4)));
             Assert.Equal(payload, Inflate(Decipher(message.Body.Skip(16).ToArray())));
+
+            // Any non-zero compress or encrypt argument turns that step on.
+            frame = new BasicFileTransmissionMessageBuilder().BuildData(payload, new object[] { 2, 3, 0, 7, 8, BasicSessionBuilder.Builder.Build(), 9, 0 });
+            message = Assert.Single(new BasicImMessageParser().Process(frame, null, new BasicBufferPool()));
+            Assert.Equal(payload, Inflate(Decipher(message.Body.Skip(4).ToArray())));
         }
 
         [Fact]
@@ -75,6 +82,9 @@ namespace PeldaRo.Tests.Transmission
         {
             string[] codes = { BasicSessionBuilder.Builder.Build(), BasicSessionBuilder.Builder.Build(), BasicSessionBuilder.Builder.Build(new object[] { 7, "user" }) };
             Assert.Equal(3, codes.Distinct().Count());
+            var parallel = new ConcurrentBag<string>();
+            Parallel.For(0, 20000, new ParallelOptions { MaxDegreeOfParallelism = 8 }, i => parallel.Add(BasicSessionBuilder.Builder.Build(Enumerable.Range(0, 20).Cast<object>().ToArray())));
+            Assert.Equal(20000, parallel.Distinct().Count());
             Assert.All(codes, code => Assert.NotNull(Build(code, new byte[] { 1 }, 0)));
         }
     }

@@ -1,8 +1,10 @@
+using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using PeldaRo.Net.Agent;
 using PeldaRo.Net.Exception;
+using PeldaRo.Net.Message;
 using PeldaRo.Tests.Net;
 using Xunit;
 
@@ -54,19 +56,29 @@ namespace PeldaRo.Tests.Udp
         }
 
         [Fact]
-        public void PickupMessageWaitsForAMessageAddedByAnotherThreadOrGivesNull()
+        public void PickupMessageWaitsForAMessageAddedByAnotherThreadOrGivesNullWithoutBlockingOtherCallers()
         {
             var manager = new BasicUdpResponseManager { Timeout = 60 };
             int removed = 0;
-            manager.NetMessageRemoved += (s, e) => removed++;
+            manager.NetMessageRemoved += (s, e) => Interlocked.Increment(ref removed);
             var message = NetFrameTests.Message(1, 2, 3, "late");
-            new Thread(() => { Thread.Sleep(200); manager.Add(message); }).Start();
-            Assert.Same(message, manager.PickupMessage(1, 2, 3));
-            Assert.Equal(1, removed);
+            var present = NetFrameTests.Message(1, 2, 4, "present");
+            NetMessage picked = null;
+            var pickup = new Thread(() => picked = manager.PickupMessage(1, 2, 3));
+            pickup.Start();
+            Thread.Sleep(500);
+            var watch = Stopwatch.StartNew();
+            manager.Add(present);
+            Assert.Same(present, manager.PopMessage(1, 2, 4));
+            Assert.InRange(watch.ElapsedMilliseconds, 0, 1000);
+            manager.Add(message);
+            Assert.True(pickup.Join(5000));
+            Assert.Same(message, picked);
+            Assert.Equal(2, removed);
 
             manager.Timeout = 2;
             Assert.Null(manager.PickupMessage(1, 2, 3));
-            Assert.Equal(1, removed);
+            Assert.Equal(2, removed);
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using PeldaRo.Basic.Collection;
 using PeldaRo.Net.Buffer;
 using PeldaRo.Net.Checker;
 using PeldaRo.Net.Exception;
@@ -96,6 +97,20 @@ namespace PeldaRo.Tests.Udp
             Assert.True(gone.WaitOne(5000));
             Assert.Empty(manager.GetContextKeys());
             new UdpClient(port).Close();
+        }
+
+        [Fact]
+        public void TimeoutCheckerRunsOneLoopAfterARepeatedCheck()
+        {
+            var members = new XSortedDirectory<int, IUdpContextKey>();
+            members.Add(1, null);
+            var checker = new BasicUdpContextKeyTimeoutTaskChecker();
+            int timeouts = 0;
+            checker.ContextTimeout += (sender, e) => Interlocked.Increment(ref timeouts);
+            checker.Check(members);
+            checker.Check();
+            Tcp.TcpListenerTests.AssertOneLoopReports(ref timeouts);
+            checker.Stop();
         }
 
         [Fact]

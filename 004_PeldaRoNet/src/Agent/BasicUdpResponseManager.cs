@@ -205,7 +205,10 @@ namespace PeldaRo.Net.Agent
                 throw new NetMessageHasNullException();
             }
             // A message can be added more than once; each copy is returned by a separate pop.
-            _netMessageCollection.Add(message);
+            lock (_netMessageCollection)
+            {
+                _netMessageCollection.Add(message);
+            }
         }
 
         /// <summary>
@@ -292,7 +295,7 @@ namespace PeldaRo.Net.Agent
         private NetMessage GetMessage(int protocol, int serviceKey, int serviceItemIndex)
         {
             // PopMessage takes the same lock again, which the monitor allows because it is the
-            // same thread.
+            // same thread. Each wait releases the lock, so Add and other pops go on meanwhile.
             lock (_netMessageCollection)
             {
                 int index = 0;
@@ -306,7 +309,7 @@ namespace PeldaRo.Net.Agent
                     if (message == null)
                     {
                         ++index;
-                        Thread.Sleep(50);
+                        Monitor.Wait(_netMessageCollection, 50);
                         continue;
                     }
                     else

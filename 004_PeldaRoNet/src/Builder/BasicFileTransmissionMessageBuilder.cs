@@ -107,11 +107,11 @@ namespace PeldaRo.Net.Builder
                 }
                 // Compression must happen before encryption; the receiver is expected to decrypt,
                 // then decompress.
-                if (_zip == 1)
+                if (_zip != 0)
                 {
                     rawData = ZlibCompress.CompressBytes(rawData);
                 }
-                if (_encrypt == 1)
+                if (_encrypt != 0)
                 {
                     rawData = EncryptTEAHelper.Encrypt(rawData);
                 }

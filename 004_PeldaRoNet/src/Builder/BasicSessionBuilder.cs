@@ -7,8 +7,8 @@ namespace PeldaRo.Net.Builder
     public class BasicSessionBuilder : ISessionBuilder
     {
         /// <summary>
-        /// Shared by every caller of the singleton and rewritten on each Build, so concurrent calls
-        /// can hash each other's strings.
+        /// Shared by every caller of the singleton and rewritten on each Build, so each Build holds
+        /// the builder's lock until it has hashed its own string.
         /// </summary>
         protected string _baseSession = string.Empty;
 
@@ -37,16 +37,19 @@ namespace PeldaRo.Net.Builder
             }
             else
             {
-                _baseSession = "BASE:SESSION:" + DateTime.Now + ":" + NewNonce() + ":";
-
-                // Parameters are joined by ToString; a null item gives "{}".
-                foreach (object obj in param)
+                lock (this)
                 {
-                    _baseSession += ("{" + obj + "}");
-                }
+                    _baseSession = "BASE:SESSION:" + DateTime.Now + ":" + NewNonce() + ":";
 
-                _baseSession += ":END";
-                return EncryptHashHelper.HashString(_baseSession);
+                    // Parameters are joined by ToString; a null item gives "{}".
+                    foreach (object obj in param)
+                    {
+                        _baseSession += ("{" + obj + "}");
+                    }
+
+                    _baseSession += ":END";
+                    return EncryptHashHelper.HashString(_baseSession);
+                }
             }
         }
 
@@ -54,8 +57,11 @@ namespace PeldaRo.Net.Builder
         {
             // The returned code is the hash of this string; its length depends on
             // EncryptHashHelper.
-            _baseSession = "BASE:SESSION:" + DateTime.Now + ":" + NewNonce() + ":END";
-            return EncryptHashHelper.HashString(_baseSession);
+            lock (this)
+            {
+                _baseSession = "BASE:SESSION:" + DateTime.Now + ":" + NewNonce() + ":END";
+                return EncryptHashHelper.HashString(_baseSession);
+            }
         }
     }
 }

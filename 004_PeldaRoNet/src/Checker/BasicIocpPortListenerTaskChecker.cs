@@ -45,6 +45,10 @@ namespace PeldaRo.Net.Checker
         ///     活动
         /// </summary>
         private bool _isactive;
+        /// <summary>
+        ///     检查循环: the running loop, waited for before another starts
+        /// </summary>
+        private IAsyncResult _loop;
         #endregion
         #region Property
         /// <summary>
@@ -99,7 +103,8 @@ namespace PeldaRo.Net.Checker
         protected void TaskCheck()
         {
             // The loop runs until _isactive is cleared by Stop or by a new Check call; a cleared
-            // flag is only seen after the current pass and its 500 ms sleep.
+            // flag is only seen after the current pass and its 500 ms sleep, and a new Check waits
+            // for that.
             while (_isactive)
             {
                 // If Members is set to null while running, the loop ends for good, without raising
@@ -112,24 +117,33 @@ namespace PeldaRo.Net.Checker
                 // below can throw and the whole pass is dropped.
                 lock (_members)
                 {
-                    // Any exception, including one from an event handler or from Pending, skips
-                    // the rest of this pass; the loop still goes on.
+                    // An exception from one listener's Pending or from an event handler is logged and
+                    // the pass goes on with the next listener; one from the enumeration itself
+                    // skips the rest of this pass, and the loop still goes on.
                     try
                     {
                         foreach (KeyValuePair<int, ITcpIocpListener<TListenerInfo>> item in _members)
                         {
-                            // A listener whose Listener is null is reported again on every pass
-                            // until it is removed from Members.
-                            if (item.Value.Listener == null)
+                            try
                             {
-                                ListenerDisconnectedHandler(new IocpPortListenerDisconnectedEventArgs<ITcpIocpListener<TListenerInfo>>(item.Value));
-                            }
-                            else
-                            {
-                                if (item.Value.Listener.Pending() == true)
+                                // A listener whose Listener is null is reported again on every
+                                // pass until it is removed from Members.
+                                if (item.Value.Listener == null)
                                 {
-                                    GetConnection(item.Value);
+                                    ListenerDisconnectedHandler(new IocpPortListenerDisconnectedEventArgs<ITcpIocpListener<TListenerInfo>>(item.Value));
                                 }
+                                else
+                                {
+                                    if (item.Value.Listener.Pending() == true)
+                                    {
+                                        GetConnection(item.Value);
+                                    }
+                                }
+                            }
+                            catch (System.Exception e)
+                            {
+                                Debug.WriteLine(e.Message);
+                                Debug.WriteLine("检查监听器出现错误!!");
                             }
                         }
                     }
@@ -165,19 +179,23 @@ namespace PeldaRo.Net.Checker
             }
 
             _members = members;
-            // Restarting only clears the flag; the old loop may still see it set again before its
-            // sleep ends, so two loops can run at once.
+            // Restarting clears the flag and waits for the old loop to see it and end, so only one
+            // loop runs at a time.
             if (_isactive)
             {
                 _isactive = false;
                 EndWorkHandler(new TaskCheckerEndWorkEventArgs());
+            }
+            if (_loop != null)
+            {
+                _loop.AsyncWaitHandle.WaitOne();
             }
 
             _isactive = true;
             BeginWorkHandler(new TaskCheckerBeginWorkEventArgs());
             // Runs TaskCheck on a thread-pool thread; EndInvoke is never called, so exceptions
             // escaping it are lost.
-            new DelegateTaskChecker(TaskCheck).BeginInvoke(null, null);
+            _loop = new DelegateTaskChecker(TaskCheck).BeginInvoke(null, null);
         }
         /// <summary>
         ///     监听器断开
@@ -226,15 +244,16 @@ namespace PeldaRo.Net.Checker
         /// </summary>
         public void Start()
         {
-            // Check raises BeginWork itself, so a call to Start on an idle checker raises
-            // BeginWork twice.
+            // Check starts the loop and raises BeginWork itself; Start on an active checker only
+            // raises BeginWork again.
             if (!_isactive)
             {
-                // Check sees the flag already set and raises EndWork before starting.
-                _isactive = true;
                 Check(_members);
             }
-            BeginWorkHandler(new TaskCheckerBeginWorkEventArgs());
+            else
+            {
+                BeginWorkHandler(new TaskCheckerBeginWorkEventArgs());
+            }
         }
 
         /// <summary>

@@ -59,6 +59,11 @@ namespace PeldaRo.Net.Checker
         /// </summary>
         private bool _isactive;
 
+        /// <summary>
+        /// 检查循环: the running loop, waited for before another starts
+        /// </summary>
+        private IAsyncResult _loop;
+
         #endregion
 
         #region Task
@@ -150,12 +155,18 @@ namespace PeldaRo.Net.Checker
 
                 EndWorkHandler(new TaskCheckerEndWorkEventArgs());
             }
+            // The earlier loop ends once it sees the cleared flag; it is waited for so that only
+            // one loop runs.
+            if (_loop != null)
+            {
+                _loop.AsyncWaitHandle.WaitOne();
+            }
             _isactive = true;
 
             //激发开始工作检查处理
             BeginWorkHandler(new TaskCheckerBeginWorkEventArgs());
             //异步任务
-            new DelegateTaskChecker(this.TaskCheck).BeginInvoke(null, null);
+            _loop = new DelegateTaskChecker(this.TaskCheck).BeginInvoke(null, null);
         }
 
         /// <summary>
@@ -195,13 +206,16 @@ namespace PeldaRo.Net.Checker
         /// </summary>
         public void Start()
         {
+            // Start on an idle checker goes through Check, which begins the loop and raises
+            // BeginWork. BeginWork is raised even when already active.
             if (!_isactive)
             {
-                _isactive = true;
+                Check(_members);
             }
-            // Start only sets the flag and raises BeginWork; it does not begin the loop. BeginWork
-            // is raised even when already active.
-            BeginWorkHandler(new TaskCheckerBeginWorkEventArgs());
+            else
+            {
+                BeginWorkHandler(new TaskCheckerBeginWorkEventArgs());
+            }
         }
 
         /// <summary>

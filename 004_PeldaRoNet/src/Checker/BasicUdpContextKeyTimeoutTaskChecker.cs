@@ -19,6 +19,10 @@ namespace PeldaRo.Net.Checker
         /// 要检查的成员
         /// </summary>
         private XSortedDirectory<Int32, IUdpContextKey> _members;
+        /// <summary>
+        /// 检查循环: the running loop, waited for before another starts
+        /// </summary>
+        private IAsyncResult _loop;
         #endregion
         #region Event ...
         /// <summary>
@@ -145,18 +149,20 @@ namespace PeldaRo.Net.Checker
                 throw new Exception.CheckerMemberNotFoundException();
 
             _members = members;
-            // Restarting raises EndWork before BeginWork, but the earlier loop may still be
-            // asleep; once the flag is set again it keeps running beside the new one.
+            // Restarting raises EndWork before BeginWork, and waits for the earlier loop to wake
+            // and see the cleared flag, so it never runs beside the new one.
             if (_isactive)
             {
                 _isactive = false;
                 EndWorkHandler(new EventArgs.TaskCheckerEndWorkEventArgs());
             }
+            if (_loop != null)
+                _loop.AsyncWaitHandle.WaitOne();
             _isactive = true;
             BeginWorkHandler(new EventArgs.TaskCheckerBeginWorkEventArgs());
             DelegateTaskChecker del = new DelegateTaskChecker(TaskCheck);
             //开始异步检查
-            del.BeginInvoke(null, null);
+            _loop = del.BeginInvoke(null, null);
         }
 
         /// <summary>
@@ -184,11 +190,12 @@ namespace PeldaRo.Net.Checker
         /// </summary>
         public void Start()
         {
-            // Only sets the flag and raises BeginWork; it does not start a checking loop, which
-            // Check does.
+            // On an idle checker Check starts the checking loop and raises BeginWork; an active
+            // one only raises BeginWork again.
             if (!_isactive)
-                _isactive = true;
-            BeginWorkHandler(new TaskCheckerBeginWorkEventArgs());
+                Check(_members);
+            else
+                BeginWorkHandler(new TaskCheckerBeginWorkEventArgs());
         }
         #endregion
         #region Stop

@@ -126,11 +126,19 @@ namespace PeldaRo.Net.Deal
                         if (type.GetInterface(pluginType.ToString(), true) != null)
                         {
                             // Requires a public parameterless constructor; a type that implements
-                            // the interface but not IPlugin fails the cast and lands in the catch.
-                            IPlugin plug = (IPlugin)Activator.CreateInstance(assembly.GetType(type.ToString()));
-                            // Handlers whose protocol is already registered are dropped silently
-                            // by Add, so the first loaded library wins for a protocol.
-                            Add(plug as IDealer);
+                            // the interface but not IPlugin fails the cast and is logged and
+                            // skipped, while the other types are still loaded.
+                            try
+                            {
+                                IPlugin plug = (IPlugin)Activator.CreateInstance(assembly.GetType(type.ToString()));
+                                // Handlers whose protocol is already registered are dropped
+                                // silently by Add, so the first loaded library wins for a protocol.
+                                Add(plug as IDealer);
+                            }
+                            catch (System.Exception e)
+                            {
+                                System.Diagnostics.Debug.WriteLine("加载消息处理器出现错误 ： " + type + " " + e.Message);
+                            }
                         }
                     }
                 }

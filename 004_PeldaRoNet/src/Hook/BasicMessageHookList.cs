@@ -125,11 +125,19 @@ namespace PeldaRo.Net.Hook
                         if (tp != null)
                         {
                             // The matching type must have a public parameterless constructor and
-                            // implement IPlugin, or the cast fails.
-                            IPlugin plugin = (IPlugin) Activator.CreateInstance(asm.GetType(type.ToString()));
-                            // Every matching type in the assembly is added; one whose key is
-                            // already present is skipped by Add.
-                            Add(plugin as IMessageHook);
+                            // implement IPlugin, or the cast fails; such a type is logged and
+                            // skipped, and the other types are still loaded.
+                            try
+                            {
+                                IPlugin plugin = (IPlugin) Activator.CreateInstance(asm.GetType(type.ToString()));
+                                // Every matching type in the assembly is added; one whose key is
+                                // already present is skipped by Add.
+                                Add(plugin as IMessageHook);
+                            }
+                            catch (System.Exception e)
+                            {
+                                System.Diagnostics.Debug.WriteLine("加载消息钩子出现错误 ： " + type + " " + e.Message);
+                            }
                         }
                     }
 

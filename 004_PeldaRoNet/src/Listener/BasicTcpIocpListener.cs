@@ -155,17 +155,22 @@ namespace PeldaRo.Net.Listener
         /// </summary>
         public virtual void GetPedding()
         {
+            Socket newer = null;
             try
             {
                 // Accept blocks the calling thread until a connection arrives, and Connected is
                 // raised on that same thread.
-                Socket newer = _listener.Accept();
+                newer = _listener.Accept();
                 newer.IOControl(IOControlCode.KeepAliveValues, NetHelper.KeepAliveValue, null);
                 ConnectedHandler(new IocpPortListenerConnectedEventArgs<TListenerInfo>(newer, this.ListenerInfomation));
             }
             catch (System.Exception e)
             {
                 Debug.WriteLine("提取挂起的新连接时出现错误 ：" + e.Message);
+                if (newer != null)
+                {
+                    newer.Close();
+                }
             }
         }
 

@@ -151,8 +151,9 @@ namespace PeldaRo.Net.Recevier
         public void Clear()
         {
             // The checker is stopped before the lock so it cannot remove entries while the
-            // collection is being emptied.
-            if (_checker != null && _checker.IsActive)                
+            // collection is being emptied, and started again afterwards for later connections.
+            bool checking = _checker != null && _checker.IsActive;
+            if (checking)
                 _checker.Stop();
             lock (_contexts)
             {
@@ -177,6 +178,8 @@ namespace PeldaRo.Net.Recevier
                 }
                 _contexts.Clear();
             }
+            if (checking)
+                _checker.Check();
         }
 
         /// <summary>
@@ -246,8 +249,10 @@ namespace PeldaRo.Net.Recevier
         /// <returns>合约实例</returns>
         public ITcpContextKey GetMemberByKey(Int32 key)
         {
-            // Read without taking the lock, unlike the other lookups.
-            return _contexts[key];
+            lock (_contexts)
+            {
+                return _contexts[key];
+            }
         }
 
         /// <summary>
@@ -367,14 +372,12 @@ namespace PeldaRo.Net.Recevier
                             
                             // The parser is called asynchronously, and the delegate is passed as
                             // the state so the callback can call EndInvoke on the same instance.
-                            var callback = new AsyncCallback(ContextCallback);
+                            // The flag is cleared once parsing ends, so the next poll reads this
+                            // connection's later data only after the parser is done with this.
+                            var callback = new AsyncCallback(result => { ContextCallback(result); context.IsDataProcess = false; });
                             var remoteDelegate = new DelegateGetdata(context.GetDataHandler);
                             //异步方式投放数据到消息解析器中
                             remoteDelegate.BeginInvoke(new GetContextKeyDataEventArgs(availableBuffer), callback, remoteDelegate);
-                            // The flag is cleared as soon as the data is queued, not once parsing
-                            // ends, so the next poll may read more data while the parser is still
-                            // busy.
-                            context.IsDataProcess = false;
                         }
                         #endregion
                     }
@@ -457,8 +460,15 @@ namespace PeldaRo.Net.Recevier
         {
             var remote = (DelegateGetdata)result.AsyncState;
             // EndInvoke completes the asynchronous call and rethrows any exception raised by the
-            // parser on this pool thread.
-            remote.EndInvoke(result);
+            // parser on this pool thread, where it is logged and the connection kept.
+            try
+            {
+                remote.EndInvoke(result);
+            }
+            catch (System.Exception e)
+            {
+                Debug.WriteLine("解析TCP数据出现错误 ： " + e.Message);
+            }
         }
 
         #endregion

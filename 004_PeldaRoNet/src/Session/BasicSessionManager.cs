@@ -76,15 +76,15 @@ namespace PeldaRo.Net.Session
             {
                 lock (Sessions)
                 {
-                    foreach (var item in Sessions)
+                    // A copy is walked, so a handler may remove the expired session from here.
+                    foreach (var item in Sessions.ToArray())
                     {
                         // Expire is set first so that each session raises the event only once;
                         // expired sessions are not removed here.
                         if (DateTime.Now > item.EndTime && item.Expire == false)
                         {
                             item.Expire = true;
-                            // Handlers run while the list is locked; removing a session from a
-                            // handler changes the list during enumeration and throws.
+                            // Handlers run while the list is locked, on the timer's thread.
                             SessionExpireHandler(new SessionExpiredEventArgs<ISession>(item));
                         }
                     }

@@ -87,12 +87,13 @@ namespace PeldaRo.Net.Listener.Asynchronous
             // This is the socket captured when BeginAccept was issued, not the current _listener
             // field.
             Socket server = (Socket)result.AsyncState;
+            Socket serviceClient = null;
             try
             {
                 try
                 {
                     //摘要已到达的连接请求
-                    Socket serviceClient = server.EndAccept(result);
+                    serviceClient = server.EndAccept(result);
                     //设置Keep alive
                     serviceClient.IOControl(IOControlCode.KeepAliveValues, NetHelper.KeepAliveValue, null);
                     //连接回调
@@ -100,10 +101,16 @@ namespace PeldaRo.Net.Listener.Asynchronous
                 }
                 catch (System.Exception e)
                 {
-                    // A failure in EndAccept, in setting keep-alive or in a Connected handler
-                    // stops the whole listener, not just this connection. An EndAccept that fails
-                    // after an outside Stop lands here too, and the repeated Stop does nothing.
+                    // A failure in setting keep-alive or in a Connected handler closes just this
+                    // connection; one in EndAccept stops the whole listener. An EndAccept that
+                    // fails after an outside Stop lands here too, and the repeated Stop does
+                    // nothing.
                     Debug.WriteLine("[Asyn] 回调新连接时出现异常 ： " + e.Message);
+                    if (serviceClient != null)
+                    {
+                        serviceClient.Close();
+                        return;
+                    }
                     Stop();
                     return;
                 }

@@ -90,7 +90,8 @@ namespace PeldaRo.Net.Listener.Packer
             if (_udpListener != null)
             {
                 // The handler is attached before Start so the started event cannot fire without
-                // it. Each call to Start adds one more subscription.
+                // it. It is detached first, so a repeated Start keeps one subscription.
+                _udpListener.ListenerStarted -= new DELEGATE_UDPLISTENER_STARTED(UDPListenerListenerStarted);
                 _udpListener.ListenerStarted += new DELEGATE_UDPLISTENER_STARTED(UDPListenerListenerStarted);
                 _udpListener.Start();
             }
@@ -121,16 +122,17 @@ namespace PeldaRo.Net.Listener.Packer
         /// <param name="e"></param>
         private void ContextKeyGetData(object sender, GetContextKeyDataEventArgs e)
         {
-            // Parsing uses the key's own buffer pool, so partial data can carry over between calls
-            // if the parser keeps it there.
-            List<TMessage> messageList = ParserMessage(e.Data, _contextKey.BufferPool);
+            // Parsing uses the buffer pool of the key that raised the data, so partial data can
+            // carry over between calls if the parser keeps it there.
+            var contextKey = (IUdpContextKey)sender;
+            List<TMessage> messageList = ParserMessage(e.Data, contextKey.BufferPool);
             // A null or empty result dispatches nothing.
             if (messageList != null && messageList.Count > 0)
             {
                 // Every parsed message is passed to the callback together with the string form of
-                // the current key.
+                // that key.
                 foreach (TMessage message in messageList)
-                    GetMessageHandler(message, _contextKey.Key.ToString());
+                    GetMessageHandler(message, contextKey.Key.ToString());
             }
         }
 

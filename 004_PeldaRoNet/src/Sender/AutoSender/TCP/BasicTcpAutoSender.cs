@@ -147,13 +147,15 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
         /// </summary>
         public void Clear()
         {
-            // Only the list is locked here, not each queue, so this is not serialised with Add or
-            // the send loop on a single queue.
+            // Each queue is locked as it is cleared, as Add and the send loop lock it.
             lock (_queues)
             {
                 foreach (var queue in _queues)
                 {
-                    queue.Members.Clear();
+                    lock (queue)
+                    {
+                        queue.Members.Clear();
+                    }
                 }
             }
         }
@@ -236,10 +238,11 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
                     }
                     // Oldest entries are removed until one slot is left under the limit, so the
                     // queue never holds more than the limit after the add. Example: limit 3 with 5
-                    // queued removes 3, leaving 2, then the new message makes 3.
+                    // queued removes 3, leaving 2, then the new message makes 3. A limit of 0
+                    // keeps just the newest message.
                     if (queue.Members.Count >= _disclareindex)
                     {
-                        while (queue.Members.Count >= _disclareindex)
+                        while (queue.Members.Count > 0 && queue.Members.Count >= _disclareindex)
                         {
                             queue.Members.Dequeue();
                             DataDisclareHandler(new QueueDataDisclareEventArgs());
@@ -394,7 +397,8 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
             _queues.Add(new BasicQueueObject<NetMessage>(DataPriority.Disclard));
 
             //启动发送线程
-            new TASK_SENDMESSAGE(Task).BeginInvoke(null, null);
+            var task = new TASK_SENDMESSAGE(Task);
+            task.BeginInvoke(TaskEnded, task);
         }
 
         #endregion
@@ -450,8 +454,12 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
         /// </summary>
         protected void Task()
         {
-            // The loop ends for good once the stream stops being writable; only another Initialize
-            // starts a new one.
+            // The loop waits for a stream, then ends for good once the stream stops being
+            // writable; only another Initialize starts a new one.
+            while (_serverstream == null)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
             while (
 #pragma warning disable 612,618
                 _serverstream.CanWrite)
@@ -466,7 +474,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
                     lock (normalQueue)
 #pragma warning restore 612,618
                     {
-                        for (var i = 0; i < normalQueue.Members.Count; i++)
+                        while (normalQueue.Members.Count > 0)
                         {
                             Send(normalQueue.Members.Dequeue());
                         }
@@ -488,7 +496,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
                     lock (attupQueue)
 #pragma warning restore 612,618
                     {
-                        for (var i = 0; i < attupQueue.Members.Count; i++)
+                        while (attupQueue.Members.Count > 0)
                         {
                             Send(attupQueue.Members.Dequeue());
                         }
@@ -507,7 +515,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
                     lock (sendQueue)
 #pragma warning restore 612,618
                     {
-                        for (var i = 0; i < sendQueue.Members.Count; i++)
+                        while (sendQueue.Members.Count > 0)
                         {
                             Send(sendQueue.Members.Dequeue());
                         }
@@ -526,7 +534,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
                     lock (disclareQueue)
 #pragma warning restore 612,618
                     {
-                        for (var i = 0; i < disclareQueue.Members.Count; i++)
+                        while (disclareQueue.Members.Count > 0)
                         {
                             Send(disclareQueue.Members.Dequeue());
                         }
@@ -542,6 +550,28 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
                 System.Threading.Thread.Sleep(100);
             }
 
+        }
+
+        /// <summary>
+        /// 发送线程结束: whatever ended the loop is logged, and after a failed write the loop
+        /// starts again on the next message while the stream can still be written
+        /// </summary>
+        /// <param name="result"></param>
+        private void TaskEnded(IAsyncResult result)
+        {
+            try
+            {
+                ((TASK_SENDMESSAGE)result.AsyncState).EndInvoke(result);
+            }
+            catch (System.Exception e)
+            {
+                System.Diagnostics.Debug.WriteLine("发送队列数据时出现错误 ： " + e.Message);
+                if (e is System.IO.IOException && _serverstream.CanWrite)
+                {
+                    var task = new TASK_SENDMESSAGE(Task);
+                    task.BeginInvoke(TaskEnded, task);
+                }
+            }
         }
         #endregion
     }
