@@ -81,18 +81,18 @@ namespace PeldaRo.Tests.Tcp
             client.Close();
             var members = new XSortedDirectory<int, ITcpContextKey>();
             var checker = new BasicTcpContextKeyTimeoutTaskChecker();
-            int timeouts = 0;
+            var timeouts = new List<int>();
             // The dead key is put back at once, so each pass of a loop reports it again.
-            checker.ContextTimeout += (sender, e) => { Interlocked.Increment(ref timeouts); members.Add(e.Context.Key, e.Context); };
+            checker.ContextTimeout += (sender, e) => { lock (timeouts) timeouts.Add(Thread.CurrentThread.ManagedThreadId); members.Add(e.Context.Key, e.Context); };
             checker.Check(members);
             checker.Check();
             lock (members) members.Add(dead.Key, dead);
-            TcpListenerTests.AssertOneLoopReports(ref timeouts);
+            TcpListenerTests.AssertOneLoopReports(timeouts);
 
             checker.Stop();
             Thread.Sleep(1000);
             checker.Start();
-            TcpListenerTests.AssertOneLoopReports(ref timeouts);
+            TcpListenerTests.AssertOneLoopReports(timeouts);
             checker.Stop();
         }
 

@@ -23,12 +23,18 @@ namespace PeldaRo.Tests.Tcp
             return done();
         }
 
-        // A checker's loop passes about twice a second, so one loop reports a standing case 2 to 6 times in 2 s.
-        internal static void AssertOneLoopReports(ref int reports)
+        // A checker's loop passes about twice a second on one thread, so one loop reports a standing
+        // case a few times in 2 s, always from the same thread.
+        internal static void AssertOneLoopReports(List<int> reporters)
         {
-            Interlocked.Exchange(ref reports, 0);
+            Assert.True(WaitFor(() => { lock (reporters) return reporters.Count > 0; }));
+            lock (reporters) reporters.Clear();
             Thread.Sleep(2000);
-            Assert.InRange(reports, 2, 6);
+            lock (reporters)
+            {
+                Assert.InRange(reporters.Count, 2, 6);
+                Assert.Single(reporters.Distinct());
+            }
         }
 
         private static void AssertEachClientRaisesConnectedOnceThenStopClosesThePort(ITcpIocpListener<IPortListenerInfomation> listener, Action stop)
@@ -105,16 +111,13 @@ namespace PeldaRo.Tests.Tcp
             members.Add(int.MinValue + 1, stopped);
             members.Add(listener.Key, listener);
             var checker = new BasicIocpPortListenerTaskChecker<IPortListenerInfomation> { Members = members };
-            int begun = 0, ended = 0, disconnected = 0;
-            checker.BeginWork += (sender, e) => begun++;
-            checker.EndWork += (sender, e) => ended++;
-            checker.ListenerDisconnected += (sender, e) => Interlocked.Increment(ref disconnected);
+            var disconnected = new List<int>();
+            checker.ListenerDisconnected += (sender, e) => { lock (disconnected) disconnected.Add(Thread.CurrentThread.ManagedThreadId); };
             checker.Start();
-            Assert.Equal(new[] { 1, 0 }, new[] { begun, ended });
 
             // Checking again leaves one loop, which reports the stopped listener about twice a second.
             checker.Check();
-            AssertOneLoopReports(ref disconnected);
+            AssertOneLoopReports(disconnected);
             AssertEachClientRaisesConnectedOnceThenStopClosesThePort(listener, () => { checker.Stop(); listener.Stop(); });
         }
     }

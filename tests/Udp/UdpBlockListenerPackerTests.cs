@@ -105,11 +105,11 @@ namespace PeldaRo.Tests.Udp
             var members = new XSortedDirectory<int, IUdpContextKey>();
             members.Add(1, null);
             var checker = new BasicUdpContextKeyTimeoutTaskChecker();
-            int timeouts = 0;
-            checker.ContextTimeout += (sender, e) => Interlocked.Increment(ref timeouts);
+            var timeouts = new List<int>();
+            checker.ContextTimeout += (sender, e) => { lock (timeouts) timeouts.Add(Thread.CurrentThread.ManagedThreadId); };
             checker.Check(members);
             checker.Check();
-            Tcp.TcpListenerTests.AssertOneLoopReports(ref timeouts);
+            Tcp.TcpListenerTests.AssertOneLoopReports(timeouts);
             checker.Stop();
         }
 

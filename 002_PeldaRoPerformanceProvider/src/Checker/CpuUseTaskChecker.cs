@@ -33,7 +33,8 @@ namespace PeldaRo.Checker
         /// </summary>
         protected override float ReadUsagePercent()
         {
-            return _counter.NextValue();
+            // Mono's counter can come out a little below 0 or above 100 over a short interval.
+            return System.Math.Max(0f, System.Math.Min(100f, _counter.NextValue()));
         }
     }
 }
