@@ -139,11 +139,6 @@ namespace PeldaRo.Net.Agent
                 throw new NetMessageHasNullException();
             }
 
-            if (_serverclient == null)
-            {
-                throw new UdpListenerNotFoundException();
-            }
-
             byte[] sendData = NetHelper.GetNetMessageData(message);
             lock (_serverclient)
             {

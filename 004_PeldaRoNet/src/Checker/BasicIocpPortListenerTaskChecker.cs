@@ -17,7 +17,7 @@ namespace PeldaRo.Net.Checker
     /// <typeparam name="TListenerInfo"></typeparam>
     public class BasicIocpPortListenerTaskChecker<TListenerInfo>
         :
-            IIocpPortListenerTaskChecker<int, PeldaRo.Net.Listener.ITcpIocpListener<TListenerInfo>>
+            IIocpPortListenerTaskChecker<int, ITcpIocpListener<TListenerInfo>>
         where TListenerInfo : IPortListenerInfomation
     {
         #region Field
@@ -134,7 +134,7 @@ namespace PeldaRo.Net.Checker
                                 }
                                 else
                                 {
-                                    if (item.Value.Listener.Pending() == true)
+                                    if (item.Value.Listener.Pending())
                                     {
                                         GetConnection(item.Value);
                                     }

@@ -71,8 +71,7 @@ namespace PeldaRo.Net.Deal
         /// <returns>消息处理器</returns>
         public IDealer CreateDealer(int protocol, int serviceKey)
         {
-            IDealer dealer = _dealers[protocol];
-            return dealer == null ? null : dealer;
+            return _dealers[protocol];
         }
 
         /// <summary>
@@ -120,8 +119,7 @@ namespace PeldaRo.Net.Deal
                 Assembly assembly = Assembly.LoadFile(plugin);
                 try
                 {
-                    Type[] mTypes = assembly.GetTypes();
-                    foreach (Type type in mTypes)
+                    foreach (Type type in assembly.GetTypes())
                     {
                         if (type.GetInterface(pluginType.ToString(), true) != null)
                         {
@@ -130,7 +128,7 @@ namespace PeldaRo.Net.Deal
                             // skipped, while the other types are still loaded.
                             try
                             {
-                                IPlugin plug = (IPlugin)Activator.CreateInstance(assembly.GetType(type.ToString()));
+                                IPlugin plug = (IPlugin)Activator.CreateInstance(type);
                                 // Handlers whose protocol is already registered are dropped
                                 // silently by Add, so the first loaded library wins for a protocol.
                                 Add(plug as IDealer);
@@ -162,15 +160,13 @@ namespace PeldaRo.Net.Deal
             Assembly assembly = Assembly.LoadFile(path);
             try
             {
-                Type[] mTypes = assembly.GetTypes();
-                foreach (Type type in mTypes)
+                foreach (Type type in assembly.GetTypes())
                 {
                     // Only the first matching type in the library is registered, and the method
                     // then reports success.
-                    Type t = type.GetInterface("PeldaRo.Net.Deal.IDealer", true);
-                    if (t != null)
+                    if (type.GetInterface("PeldaRo.Net.Deal.IDealer", true) != null)
                     {
-                        IPlugin plug = (IPlugin)Activator.CreateInstance(assembly.GetType(type.ToString()));
+                        IPlugin plug = (IPlugin)Activator.CreateInstance(type);
                         Add(plug as IDealer);
                         return true;
                     }
@@ -242,7 +238,7 @@ namespace PeldaRo.Net.Deal
                 }
             }
             // Yields null, not an empty list, when no handler matches the catalog name.
-            return result == null ? null : result;
+            return result;
         }
 
         /// <summary>

@@ -117,19 +117,17 @@ namespace PeldaRo.Net.Hook
                 Assembly asm = Assembly.LoadFile(item);
                 try
                 {
-                    Type[] types = asm.GetTypes();
-                    foreach (Type type in types)
+                    foreach (Type type in asm.GetTypes())
                     {
                         // The interface is matched by full type name, ignoring case.
-                        Type tp = type.GetInterface(pluginType.ToString(), true);
-                        if (tp != null)
+                        if (type.GetInterface(pluginType.ToString(), true) != null)
                         {
                             // The matching type must have a public parameterless constructor and
                             // implement IPlugin, or the cast fails; such a type is logged and
                             // skipped, and the other types are still loaded.
                             try
                             {
-                                IPlugin plugin = (IPlugin) Activator.CreateInstance(asm.GetType(type.ToString()));
+                                IPlugin plugin = (IPlugin) Activator.CreateInstance(type);
                                 // Every matching type in the assembly is added; one whose key is
                                 // already present is skipped by Add.
                                 Add(plugin as IMessageHook);
@@ -162,14 +160,12 @@ namespace PeldaRo.Net.Hook
             Assembly asm = Assembly.LoadFile(path);
             try
             {
-                Type[] types = asm.GetTypes();
-                foreach (Type type in types)
+                foreach (Type type in asm.GetTypes())
                 {
                     // Only the first type in the file that implements this interface is added.
-                    Type tp = type.GetInterface("PeldaRo.Net.Hook.IMessageHook", true);
-                    if (tp != null)
+                    if (type.GetInterface("PeldaRo.Net.Hook.IMessageHook", true) != null)
                     {
-                        IPlugin plugin = (IPlugin)Activator.CreateInstance(asm.GetType(type.ToString()));
+                        IPlugin plugin = (IPlugin)Activator.CreateInstance(type);
                         Add(plugin as IMessageHook);
                         // Returns true once a hook type has been found, even if its key was
                         // already taken and it was not added.
@@ -250,7 +246,7 @@ namespace PeldaRo.Net.Hook
                     list.Add(item.Value);
                 }
             }
-            return list == null ? null : list;
+            return list;
         }
         #endregion
 

@@ -236,8 +236,7 @@ namespace PeldaRo.Net.Recevier
             {
                 // Existence is judged by a null lookup result, so a key stored with a null value
                 // counts as absent.
-                return
-                    (_contexts[key] == null ? false : true);
+                return _contexts[key] != null;
             }
         }
         #endregion

@@ -203,7 +203,7 @@ namespace PeldaRo.Net.Session
                     }
                 }
 
-                return session == null ? null : session;
+                return session;
             }
         }
         /// <summary>
@@ -225,7 +225,7 @@ namespace PeldaRo.Net.Session
                     }
                 }
 
-                return session == null ? null : session;
+                return session;
             }
         }
 

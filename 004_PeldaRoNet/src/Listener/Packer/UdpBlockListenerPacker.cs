@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Net;
 using System.Net.Sockets;
 
 using PeldaRo.Logger;
@@ -75,7 +76,7 @@ namespace PeldaRo.Net.Listener.Packer
             _manager = manager;
 
             // Valid ports are 1 through 65535. Port 0 is rejected.
-            if (port <= 0 || port > 65535)
+            if (port <= 0 || port > IPEndPoint.MaxPort)
                 throw new ListenPortUnCorrectException();
             _port = port;
 
@@ -154,7 +155,7 @@ namespace PeldaRo.Net.Listener.Packer
                 {
                     var data = NetHelper.GetNetMessageData(message);
                     if (data != null && data.Length > 0)
-                        return _contextKey.Client.Send(data, data.Length) > 0 ? true : false;
+                        return _contextKey.Client.Send(data, data.Length) > 0;
                 }
                 return false;
             }
