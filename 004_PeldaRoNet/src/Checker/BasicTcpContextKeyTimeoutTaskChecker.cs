@@ -75,48 +75,43 @@ namespace PeldaRo.Net.Checker
         {
             while (_isactive)
             {
-                XSortedDirectory<int, ITcpContextKey> temp;
-                // The collection reference is captured first so that Exit releases the same object
-                // even if Members is replaced during the pass.
-                Monitor.Enter(temp = _members);
-                try
+                lock (_members)
                 {
-                    // Each pass walks the members in ascending key order while the lock is held.
-                    // ContextTimeout handlers run on this background thread inside that lock.
-                    foreach (var key in (System.Collections.Generic.SortedDictionary<int, ITcpContextKey>)_members)
+                    try
                     {
-                        try
+                        // Each pass walks the members in ascending key order while the lock is held.
+                        // ContextTimeout handlers run on this background thread inside that lock.
+                        foreach (var item in _members)
                         {
-                            if (!key.Value.Stream.GetConnectionState())
+                            try
                             {
-                                ((System.Collections.Generic.SortedDictionary<int, ITcpContextKey>)this._members).Remove(key.Value.Key);
+                                if (!item.Value.Stream.GetConnectionState())
+                                {
+                                    _members.Remove(item.Value.Key);
+
+                                    //激发时间参数
+                                    ContextTimeoutHandler(new ContextKeyTimeoutEventArgs<ITcpContextKey, int>(item.Value));
+
+                                    // Removing an entry invalidates the running enumeration, so the
+                                    // pass ends here. At most one dead context is dropped this way per
+                                    // pass, and further dead contexts wait for the next pass.
+                                    break;
+                                }
+                            }
+                            catch (System.Exception)
+                            {
+                                _members.Remove(item.Value.Key);
 
                                 //激发时间参数
-                                ContextTimeoutHandler(new ContextKeyTimeoutEventArgs<ITcpContextKey, int>(key.Value));
-
-                                // Removing an entry invalidates the running enumeration, so the
-                                // pass ends here. At most one dead context is dropped this way per
-                                // pass, and further dead contexts wait for the next pass.
-                                break;
+                                ContextTimeoutHandler(new ContextKeyTimeoutEventArgs<ITcpContextKey, int>(item.Value));
                             }
                         }
-                        catch (System.Exception)
-                        {
-                            ((System.Collections.Generic.SortedDictionary<int, ITcpContextKey>)this._members).Remove(key.Value.Key);
-
-                            //激发时间参数
-                            ContextTimeoutHandler(new ContextKeyTimeoutEventArgs<ITcpContextKey, int>(key.Value));
-                        }
                     }
-                }
-                catch (System.Exception e)
-                {
-                    Debug.WriteLine(e.Message);
-                    Debug.WriteLine("循环检查出现错误 !!");
-                }
-                finally
-                {
-                    Monitor.Exit(temp);
+                    catch (System.Exception e)
+                    {
+                        Debug.WriteLine(e.Message);
+                        Debug.WriteLine("循环检查出现错误 !!");
+                    }
                 }
                 // Passes are 500 ms apart, so clearing _isactive takes effect only after the
                 // current pass and its sleep.
@@ -166,7 +161,7 @@ namespace PeldaRo.Net.Checker
             //激发开始工作检查处理
             BeginWorkHandler(new TaskCheckerBeginWorkEventArgs());
             //异步任务
-            _loop = new DelegateTaskChecker(this.TaskCheck).BeginInvoke(null, null);
+            _loop = new DelegateTaskChecker(TaskCheck).BeginInvoke(null, null);
         }
 
         /// <summary>
