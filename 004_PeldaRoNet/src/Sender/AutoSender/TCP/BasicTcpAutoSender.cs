@@ -30,11 +30,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
         /// 初始化Tcp自动发送类
         /// </summary>
         public BasicTcpAutoSender()
-            : this(
-#pragma warning disable 612,618
-            null,
-#pragma warning restore 612,618
-            NetHelper.DefaultDecleardSize)
+            : this(null, NetHelper.DefaultDecleardSize)
         {
         }
 
@@ -42,10 +38,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
         /// 初始化Tcp自动发送类
         /// </summary>
         /// <param name="serverStream"></param>
-        public BasicTcpAutoSender(
-#pragma warning disable 612,618
-            XNetworkStream serverStream)
-#pragma warning restore 612,618
+        public BasicTcpAutoSender(XNetworkStream serverStream)
             : this(serverStream, NetHelper.DefaultDecleardSize)
         {
         }
@@ -55,10 +48,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
         /// </summary>
         /// <param name="serverStream"></param>
         /// <param name="disclareIndex"></param>
-        public BasicTcpAutoSender(
-#pragma warning disable 612,618
-            XNetworkStream serverStream, int disclareIndex)
-#pragma warning restore 612,618
+        public BasicTcpAutoSender(XNetworkStream serverStream, int disclareIndex)
         {
             // With the parameterless constructor the stream is null, so Send throws until
             // ServerStream is set.
@@ -71,7 +61,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
 
         #endregion
 
-        #region xprotected members
+        #region protected members
 
         /// <summary>
         /// 连接发送队列
@@ -82,20 +72,12 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
 
         #region ITcpAutoSender<NetMessage> 成员
 
-        private
-#pragma warning disable 612,618
-        XNetworkStream
-#pragma warning restore 612,618
-            _serverstream;
+        private XNetworkStream _serverstream;
 
         /// <summary>
         /// 服务器流
         /// </summary>
-        public
-#pragma warning disable 612,618
-        XNetworkStream 
-#pragma warning restore 612,618
-            ServerStream
+        public XNetworkStream ServerStream
         {
             get { return _serverstream; }
             set { _serverstream = value; }
@@ -253,39 +235,10 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
             }
         }
 
-        private DELEGATE_QUEUE_DISCLARE _dataDisclare;
         /// <summary>
         /// 队列数据丢弃分发事件
         /// </summary>
-        public event DELEGATE_QUEUE_DISCLARE DataDisclare
-        {
-            add
-            {
-                DELEGATE_QUEUE_DISCLARE backuphandler;
-                DELEGATE_QUEUE_DISCLARE handler = _dataDisclare;
-                DELEGATE_QUEUE_DISCLARE newvalue;
-                // Lock-free subscription: the swap only succeeds if no other thread changed the
-                // field since it was read, otherwise it retries with the newer value.
-                do
-                {
-                    backuphandler = handler;
-                    newvalue = (DELEGATE_QUEUE_DISCLARE)Delegate.Combine(backuphandler, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref _dataDisclare, newvalue, backuphandler);
-                } while (handler != backuphandler);
-            }
-            remove
-            {
-                DELEGATE_QUEUE_DISCLARE backuphandler;
-                DELEGATE_QUEUE_DISCLARE handler = _dataDisclare;
-                DELEGATE_QUEUE_DISCLARE newvalue;
-                do
-                {
-                    backuphandler = handler;
-                    newvalue = (DELEGATE_QUEUE_DISCLARE)Delegate.Remove(backuphandler, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref _dataDisclare, newvalue, backuphandler);
-                } while (handler != backuphandler);
-            }
-        }
+        public event DELEGATE_QUEUE_DISCLARE DataDisclare;
 
         /// <summary>
         /// 数据丢弃处理
@@ -295,44 +248,17 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
         {
             // The field is copied to a local so a concurrent unsubscribe cannot make it null
             // between the check and the call.
-            var handler = _dataDisclare;
+            var handler = DataDisclare;
             if (handler != null)
             {
                 handler(this, e);
             }
         }
 
-        private DELEGATE_QUEUE_EMPTY _queueEmpty;
         /// <summary>
         /// 队列为空事件
         /// </summary>
-        public event DELEGATE_QUEUE_EMPTY QueueEmpty
-        {
-            add
-            {
-                DELEGATE_QUEUE_EMPTY backuphandler;
-                DELEGATE_QUEUE_EMPTY handler = _queueEmpty;
-                DELEGATE_QUEUE_EMPTY newvalue;
-                do
-                {
-                    backuphandler = handler;
-                    newvalue = (DELEGATE_QUEUE_EMPTY)Delegate.Combine(backuphandler, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref _queueEmpty, newvalue, backuphandler);
-                } while (handler != backuphandler);
-            }
-            remove
-            {
-                DELEGATE_QUEUE_EMPTY backuphandler;
-                DELEGATE_QUEUE_EMPTY handler = _queueEmpty;
-                DELEGATE_QUEUE_EMPTY newvalue;
-                do
-                {
-                    backuphandler = handler;
-                    newvalue = (DELEGATE_QUEUE_EMPTY)Delegate.Remove(backuphandler, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref _queueEmpty, newvalue, backuphandler);
-                } while (handler != backuphandler);
-            }
-        }
+        public event DELEGATE_QUEUE_EMPTY QueueEmpty;
 
         /// <summary>
         /// 队列为空处理
@@ -342,7 +268,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
         {
             // The field is copied to a local so a concurrent unsubscribe cannot make it null
             // between the check and the call.
-            var handler = _queueEmpty;
+            var handler = QueueEmpty;
             if (handler != null)
             {
                 handler(this, e);
@@ -352,20 +278,12 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
 
         #region ISending<NetMessage> 成员
 
-        private
-#pragma warning disable 612,618
-        IDebugLogger<IDebugLog>
-#pragma warning restore 612,618
-            _debuglogger;
+        private IDebugLogger<IDebugLog> _debuglogger;
 
         /// <summary>
         /// 调试日志对象
         /// </summary>
-        public
-#pragma warning disable 612,618
-        IDebugLogger<IDebugLog>
-#pragma warning restore 612,618
-            DebugLogger
+        public IDebugLogger<IDebugLog> DebugLogger
         {
             get { return _debuglogger; }
             set { _debuglogger = value; }
@@ -411,9 +329,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
         {
             // After this, GetInnerQueue and Add throw because the list is null.
             _queues.Clear();
-#pragma warning disable 612,618
             _queues = null;
-#pragma warning restore 612,618
         }
         #endregion
 
@@ -460,23 +376,18 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
             {
                 System.Threading.Thread.Sleep(100);
             }
-            while (
-#pragma warning disable 612,618
-                _serverstream.CanWrite)
-#pragma warning restore 612,618
+            while (_serverstream.CanWrite)
             {
                 // The loop restarts at the High queue after any queue is served, so a lower queue
                 // is only reached while every higher one is empty.
-                var normalQueue = GetInnerQueue(DataPriority.High);
-                if (normalQueue != null && normalQueue.Members.Count > 0)
+                var highQueue = GetInnerQueue(DataPriority.High);
+                if (highQueue != null && highQueue.Members.Count > 0)
                 {
-#pragma warning disable 612,618
-                    lock (normalQueue)
-#pragma warning restore 612,618
+                    lock (highQueue)
                     {
-                        while (normalQueue.Members.Count > 0)
+                        while (highQueue.Members.Count > 0)
                         {
-                            Send(normalQueue.Members.Dequeue());
+                            Send(highQueue.Members.Dequeue());
                         }
                     }
                     // Short pause after a batch before checking priorities again from the top.
@@ -489,16 +400,14 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
                 QueueEmptyHandler(new QueueEmptyEventArgs(DataPriority.High));
                 #endregion
 
-                var attupQueue = GetInnerQueue(DataPriority.Normal);
-                if (attupQueue != null && attupQueue.Members.Count > 0)
+                var normalQueue = GetInnerQueue(DataPriority.Normal);
+                if (normalQueue != null && normalQueue.Members.Count > 0)
                 {
-#pragma warning disable 612,618
-                    lock (attupQueue)
-#pragma warning restore 612,618
+                    lock (normalQueue)
                     {
-                        while (attupQueue.Members.Count > 0)
+                        while (normalQueue.Members.Count > 0)
                         {
-                            Send(attupQueue.Members.Dequeue());
+                            Send(normalQueue.Members.Dequeue());
                         }
                     }
                     System.Threading.Thread.Sleep(50);
@@ -508,16 +417,14 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
                 QueueEmptyHandler(new QueueEmptyEventArgs(DataPriority.Normal));
                 #endregion
 
-                var sendQueue = GetInnerQueue(DataPriority.Low);
-                if (sendQueue != null && sendQueue.Members.Count > 0)
+                var lowQueue = GetInnerQueue(DataPriority.Low);
+                if (lowQueue != null && lowQueue.Members.Count > 0)
                 {
-#pragma warning disable 612,618
-                    lock (sendQueue)
-#pragma warning restore 612,618
+                    lock (lowQueue)
                     {
-                        while (sendQueue.Members.Count > 0)
+                        while (lowQueue.Members.Count > 0)
                         {
-                            Send(sendQueue.Members.Dequeue());
+                            Send(lowQueue.Members.Dequeue());
                         }
                     }
                     System.Threading.Thread.Sleep(50);
@@ -530,9 +437,7 @@ namespace PeldaRo.Net.Sender.AutoSender.TCP
                 var disclareQueue = GetInnerQueue(DataPriority.Disclard);
                 if (disclareQueue != null && disclareQueue.Members.Count > 0)
                 {
-#pragma warning disable 612,618
                     lock (disclareQueue)
-#pragma warning restore 612,618
                     {
                         while (disclareQueue.Members.Count > 0)
                         {
