@@ -16,15 +16,15 @@ namespace PeldaRo.Net
         /// <summary>
         ///探测指定网络协议的端口是否占用
         /// </summary>
-        /// <param name="baseProt"></param>
+        /// <param name="basePort"></param>
         /// <param name="endPort"></param>
         /// <param name="protocol"></param>
         /// <returns></returns>
-        public static int DirectPort(int baseProt, int endPort, Protocol protocol)
+        public static int DirectPort(int basePort, int endPort, Protocol protocol)
         {
             // Rejects an inverted range or a non-positive bound. A zero-width range such as 5000
             // to 5000 passes this check and then returns -1.
-            if (baseProt > endPort || baseProt <= 0 || endPort <= 0)
+            if (basePort > endPort || basePort <= 0 || endPort <= 0)
                 throw new DirectPortUnCorrectException();
 
             // Each call keeps its own list, so concurrent calls for different protocols do not
@@ -42,10 +42,10 @@ namespace PeldaRo.Net
 
             // The end port is exclusive: for the range 5000 to 5003, only 5000, 5001 and 5002 are
             // checked.
-            for (int recontainPort = baseProt; recontainPort < endPort; recontainPort++)
+            for (int port = basePort; port < endPort; port++)
             {
-                if (aviablePortList.Contains(recontainPort))
-                    return recontainPort;
+                if (aviablePortList.Contains(port))
+                    return port;
             }
 
             // -1 means no port in the range appeared in the fetched list.

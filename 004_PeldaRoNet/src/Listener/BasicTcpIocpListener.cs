@@ -155,21 +155,21 @@ namespace PeldaRo.Net.Listener
         /// </summary>
         public virtual void GetPedding()
         {
-            Socket newer = null;
+            Socket client = null;
             try
             {
                 // Accept blocks the calling thread until a connection arrives, and Connected is
                 // raised on that same thread.
-                newer = _listener.Accept();
-                newer.IOControl(IOControlCode.KeepAliveValues, NetHelper.KeepAliveValue, null);
-                ConnectedHandler(new IocpPortListenerConnectedEventArgs<TListenerInfo>(newer, this.ListenerInfomation));
+                client = _listener.Accept();
+                client.IOControl(IOControlCode.KeepAliveValues, NetHelper.KeepAliveValue, null);
+                ConnectedHandler(new IocpPortListenerConnectedEventArgs<TListenerInfo>(client, this.ListenerInfomation));
             }
             catch (System.Exception e)
             {
                 Debug.WriteLine("提取挂起的新连接时出现错误 ：" + e.Message);
-                if (newer != null)
+                if (client != null)
                 {
-                    newer.Close();
+                    client.Close();
                 }
             }
         }

@@ -113,17 +113,17 @@ namespace PeldaRo.Net.Parser
             foreach (var keyValue in _processors)
             {
                 if (keyValue.Value == null || !keyValue.Value.IsEnable) continue;
-                var o = keyValue.Value.ProcessPartData(data, bufferPool);
-                datagroup.Add(o);
-                length += o.Length;
+                var part = keyValue.Value.ProcessPartData(data, bufferPool);
+                datagroup.Add(part);
+                length += part.Length;
             }
 
             var tdata = new Byte[length];
-            var temp = 0;
+            var offset = 0;
             foreach (var callbackData in datagroup)
             {
-                Array.ConstrainedCopy(callbackData, 0, tdata, temp, callbackData.Length);
-                temp += callbackData.Length;
+                Array.ConstrainedCopy(callbackData, 0, tdata, offset, callbackData.Length);
+                offset += callbackData.Length;
             }
             //判读总长度是否大日消息头的长度
             return tdata.Length >= NetHelper.MessageHeaderLength ? builder.Build<NetMessage>(tdata, bufferPool) : null;

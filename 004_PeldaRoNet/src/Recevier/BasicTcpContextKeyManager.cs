@@ -76,7 +76,7 @@ namespace PeldaRo.Net.Recevier
 
             // The polling loop runs on a delegate's asynchronous thread and never returns, so it
             // runs for the life of the process once a manager is built.
-            new DelegateTashChecker(TaskCheck).BeginInvoke(null, null);
+            new DelegateTaskChecker(TaskCheck).BeginInvoke(null, null);
         }
 
         #endregion
@@ -479,7 +479,7 @@ namespace PeldaRo.Net.Recevier
         /// <summary>
         /// 异步检查
         /// </summary>
-        private delegate void DelegateTashChecker();
+        private delegate void DelegateTaskChecker();
 
         /// <summary>
         ///     获取数据委托

@@ -58,15 +58,15 @@ namespace PeldaRo.ServiceModel.Parsers
                     var messageData = PeldaRo.IO.Helper.ByteArrayHelper.GetReallyData(data, index, length);
                     // The 4 bytes at offset 21 of the frame pick the decoder. A value of 2 takes
                     // the sub-message path.
-                    var time = BitConverter.ToInt32(PeldaRo.IO.Helper.ByteArrayHelper.GetNextData(messageData, 21, 4), 0);
+                    var kind = BitConverter.ToInt32(PeldaRo.IO.Helper.ByteArrayHelper.GetNextData(messageData, 21, 4), 0);
                     index += messageData.Length;
-                    if (time == 2)
+                    if (kind == 2)
                     {
                         // Sub-messages never raise ParseSuccessfully, and a null result is skipped
                         // without raising ParseFailed.
-                        var newer = IntellectObjectEngine.GetObject<SubServiceMessage>(typeof(SubServiceMessage), messageData);
-                        if(newer != null)
-                         messageCollection.Add(newer);
+                        var subMessage = IntellectObjectEngine.GetObject<SubServiceMessage>(typeof(SubServiceMessage), messageData);
+                        if(subMessage != null)
+                         messageCollection.Add(subMessage);
                         if (data.Length - index < 4)
                             break;
                         continue;
